@@ -54,6 +54,8 @@ namespace LumberAid.Core
 		private System.Windows.Forms.MenuItem mnuReports;
 		private System.Windows.Forms.MenuItem mnuBalanceDue;
 		private C1.Win.C1Report.C1Report c1Rpt;
+		private System.Windows.Forms.MenuItem mnuHelp;
+		private System.Windows.Forms.MenuItem mnuAbout;
 
 		/// <summary>
 		/// InitializeComponent must run first: the command manager binds the menu items and toolbar
@@ -136,6 +138,8 @@ namespace LumberAid.Core
 			this.mnuVertical = new System.Windows.Forms.MenuItem();
 			this.mnuReports = new System.Windows.Forms.MenuItem();
 			this.mnuBalanceDue = new System.Windows.Forms.MenuItem();
+			this.mnuHelp = new System.Windows.Forms.MenuItem();
+			this.mnuAbout = new System.Windows.Forms.MenuItem();
 			this.tlbMain = new System.Windows.Forms.ToolBar();
 			this.btnCustomer = new System.Windows.Forms.ToolBarButton();
 			this.btnLedger = new System.Windows.Forms.ToolBarButton();
@@ -158,7 +162,8 @@ namespace LumberAid.Core
 																					 this.mnuFile,
 																					 this.mnuData,
 																					 this.mnuWindow,
-																					 this.mnuReports});
+																					 this.mnuReports,
+																					 this.mnuHelp});
 			// 
 			// mnuFile
 			// 
@@ -258,6 +263,19 @@ namespace LumberAid.Core
 			// 
 			this.mnuBalanceDue.Index = 0;
 			this.mnuBalanceDue.Text = "&Balance Due";
+			// 
+			// mnuHelp
+			// 
+			this.mnuHelp.Index = 4;
+			this.mnuHelp.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+																					this.mnuAbout});
+			this.mnuHelp.MergeOrder = 4;
+			this.mnuHelp.Text = "&Help";
+			// 
+			// mnuAbout
+			// 
+			this.mnuAbout.Index = 0;
+			this.mnuAbout.Text = "&About LumberAid";
 			// 
 			// tlbMain
 			// 
@@ -400,6 +418,7 @@ namespace LumberAid.Core
 			cmdMgr.Commands["WindowVertical"].CommandInstances.Add(mnuVertical, btnVertical);       
 			// Balance Due is reachable only from the Reports menu; it has no toolbar button.
 			cmdMgr.Commands["ReportBalanceDue"].CommandInstances.Add(mnuBalanceDue);        
+			cmdMgr.Commands["HelpAbout"].CommandInstances.Add(mnuAbout);
 		}
 		#endregion
 

@@ -6,6 +6,8 @@ using System.Windows.Forms;
 using System.Data.SqlClient;
 using System.Configuration;
 using System.Collections.Specialized;
+using LumberAid.Customer;
+using QualaTec = SimplyAmazing;
 
 namespace LumberAid.Ledger
 {

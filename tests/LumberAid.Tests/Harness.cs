@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace LumberAid.Tests
+{
+	/// <summary>
+	/// Drives the forms as a user would: calls their own handlers and answers the message boxes
+	/// and file dialogs they open, from a timer, in the order given.
+	/// </summary>
+	public static class Harness
+	{
+		const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+		static Harness()
+		{
+			// The forms open .\Reports\… and StartupPath\update\ relative to the program's folder.
+			Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+		}
+
+		public static T Get<T>(object target, string field)
+		{
+			return (T)target.GetType().GetField(field, Any).GetValue(target);
+		}
+
+		/// <summary>Runs a private handler; each answer closes the next dialog it opens: "Yes",
+		/// "No", "OK" for a message box, a path for a file dialog, "Cancel" for either. The texts of
+		/// the message boxes are returned.</summary>
+		public static List<string> Call(object target, string method, params string[] answers)
+		{
+			List<string> shown = new List<string>();
+			Queue<string> queue = new Queue<string>(answers);
+			Timer timer = new Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate { Answer(queue, shown); };
+			timer.Start();
+			try
+			{
+				MethodInfo m = target.GetType().GetMethod(method, Any);
+				object[] args = m.GetParameters().Length == 1 ? new object[] {null} : new object[] {target, EventArgs.Empty};
+				m.Invoke(target, args);
+				Application.DoEvents();
+			}
+			finally
+			{
+				timer.Stop();
+			}
+			return shown;
+		}
+
+		static void Answer(Queue<string> queue, List<string> shown)
+		{
+			foreach (Form form in Application.OpenForms)
+			{
+				if (!form.Visible || !form.Modal)
+					continue;
+				string answer = queue.Count > 0 ? queue.Dequeue() : "OK";
+				FieldInfo text = form.GetType().GetField("msgbox_text", Any);
+				if (text != null)
+				{
+					shown.Add((string)text.GetValue(form));
+					form.DialogResult = (DialogResult)Enum.Parse(typeof(DialogResult), answer);
+				}
+				else if (answer == "Cancel")
+					form.DialogResult = DialogResult.Cancel;
+				else
+					Pick(form, answer);
+				return;
+			}
+		}
+
+		/// <summary>Types the path into the file dialog's name box and presses Open or Save.</summary>
+		static void Pick(Control dialog, string path)
+		{
+			foreach (Control c in All(dialog))
+				if (c is ComboBox && c.Name == "" && c.Parent == dialog && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown)
+					c.Text = path;
+			foreach (Control c in All(dialog))
+				if (c is Button && (c.Text.Replace("&", "") == "Open" || c.Text.Replace("&", "") == "Save"))
+					((Button)c).PerformClick();
+		}
+
+		static IEnumerable<Control> All(Control parent)
+		{
+			foreach (Control c in parent.Controls)
+			{
+				yield return c;
+				foreach (Control d in All(c))
+					yield return d;
+			}
+		}
+	}
+}
