@@ -31,6 +31,30 @@ namespace LumberAid.Tests
 		/// the message boxes are returned.</summary>
 		public static List<string> Call(object target, string method, params string[] answers)
 		{
+			MethodInfo m = target.GetType().GetMethod(method, Any);
+			object[] args = m.GetParameters().Length == 1 ? new object[] {null} : new object[] {target, EventArgs.Empty};
+			return Run(delegate { m.Invoke(target, args); }, answers);
+		}
+
+		/// <summary>Clicks a menu item of the form, as the user does.</summary>
+		public static List<string> Click(object form, string menuItem, params string[] answers)
+		{
+			MenuItem item = Get<MenuItem>(form, menuItem);
+			return Run(delegate { item.PerformClick(); }, answers);
+		}
+
+		/// <summary>Clicks a toolbar button: its ToolBar raises ButtonClick.</summary>
+		public static List<string> Press(object form, string button, params string[] answers)
+		{
+			ToolBarButton b = Get<ToolBarButton>(form, button);
+			MethodInfo m = typeof(ToolBar).GetMethod("OnButtonClick", Any);
+			return Run(delegate { m.Invoke(b.Parent, new object[] {new ToolBarButtonClickEventArgs(b)}); }, answers);
+		}
+
+		/// <summary>Runs the action; the open modal windows are answered in turn. A message box's
+		/// text, or another window's title, is returned for each.</summary>
+		public static List<string> Run(Action action, params string[] answers)
+		{
 			List<string> shown = new List<string>();
 			Queue<string> queue = new Queue<string>(answers);
 			Timer timer = new Timer();
@@ -39,9 +63,7 @@ namespace LumberAid.Tests
 			timer.Start();
 			try
 			{
-				MethodInfo m = target.GetType().GetMethod(method, Any);
-				object[] args = m.GetParameters().Length == 1 ? new object[] {null} : new object[] {target, EventArgs.Empty};
-				m.Invoke(target, args);
+				action();
 				Application.DoEvents();
 			}
 			finally
@@ -66,8 +88,13 @@ namespace LumberAid.Tests
 				}
 				else if (answer == "Cancel")
 					form.DialogResult = DialogResult.Cancel;
-				else
+				else if (form.GetType().Name.EndsWith("DialogForm"))
 					Pick(form, answer);
+				else
+				{
+					shown.Add(form.Text);
+					form.Close();
+				}
 				return;
 			}
 		}
