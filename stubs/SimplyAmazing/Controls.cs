@@ -14,6 +14,20 @@ namespace SimplyAmazing.Controls
 	{
 		public bool ForceToList;
 		public bool LimitToList;
+		private bool shown;
+
+		/// <summary>
+		/// Mono raises VisibleChanged twice when a form is shown (from SetVisibleCore and again from
+		/// the window's show message), and the forms add their change handlers on each one; only a
+		/// real change is passed on, as Windows does.
+		/// </summary>
+		protected override void OnVisibleChanged(EventArgs e)
+		{
+			if (Visible == shown)
+				return;
+			shown = Visible;
+			base.OnVisibleChanged(e);
+		}
 
 		protected override void OnKeyPress(KeyPressEventArgs e)
 		{

@@ -26,6 +26,49 @@ namespace LumberAid.Tests
 			return (T)target.GetType().GetField(field, Any).GetValue(target);
 		}
 
+		static int nextNumber = (int)(DateTime.Now.Ticks / 10000000 % 1000000) * 10;
+
+		/// <summary>A customer number no earlier run has used.</summary>
+		public static int NewNumber()
+		{
+			return ++nextNumber;
+		}
+
+		/// <summary>Types into a field and leaves it, so its data binding takes the text.</summary>
+		public static void Type(object form, string field, string text)
+		{
+			Control c = Get<Control>(form, field);
+			c.Text = text;
+			foreach (Binding b in c.DataBindings)
+				b.WriteValue();
+		}
+
+		/// <summary>Opens the main window and, through its menu, one of its child windows.</summary>
+		public static Form Open(string menuItem, out Form main)
+		{
+			main = new LumberAid.Core.cMainForm();
+			main.Show();
+			Click(main, menuItem);
+			return main.MdiChildren[0];
+		}
+
+		/// <summary>Adds a customer through the Customer Information window, as a user does.</summary>
+		public static int AddCustomer(string first, string last, string company, string balance)
+		{
+			Form main;
+			Form form = Open("mnuCustomer", out main);
+			int number = NewNumber();
+			Get<Control>(form, "cboCustomerNumber").Text = number.ToString();
+			Call(form, "btnGetCustomer_Click", "Yes");
+			Type(form, "txtFirstName", first);
+			Type(form, "txtLastName", last);
+			Type(form, "txtCompanyName", company);
+			Type(form, "txtStartingBalance", balance);
+			Call(form, "btnSave_Click");
+			main.Close();
+			return number;
+		}
+
 		/// <summary>Runs a private handler; each answer closes the next dialog it opens: "Yes",
 		/// "No", "OK" for a message box, a path for a file dialog, "Cancel" for either. The texts of
 		/// the message boxes are returned.</summary>
