@@ -132,7 +132,17 @@ namespace LumberAid.Tests
 				else if (answer == "Cancel")
 					form.DialogResult = DialogResult.Cancel;
 				else if (form.GetType().Name.EndsWith("DialogForm"))
-					Pick(form, answer);
+				{
+					// The dialog's own question (create, overwrite, file missing) opens above it.
+					Form top = Application.OpenForms[Application.OpenForms.Count - 1];
+					if (top == form)
+						Pick(form, answer);
+					else
+					{
+						shown.Add(Get<string>(top, "msgbox_text"));
+						top.DialogResult = (DialogResult)Enum.Parse(typeof(DialogResult), answer);
+					}
+				}
 				else
 				{
 					shown.Add(form.Text);
@@ -142,7 +152,8 @@ namespace LumberAid.Tests
 			}
 		}
 
-		/// <summary>Types the path into the file dialog's name box and presses Open or Save.</summary>
+		/// <summary>Types the path into the file dialog's name box and presses Open or Save, after
+		/// this tick, so that the timer (not re-entered while busy) can answer the dialog's questions.</summary>
 		static void Pick(Control dialog, string path)
 		{
 			foreach (Control c in All(dialog))
@@ -150,7 +161,7 @@ namespace LumberAid.Tests
 					c.Text = path;
 			foreach (Control c in All(dialog))
 				if (c is Button && (c.Text.Replace("&", "") == "Open" || c.Text.Replace("&", "") == "Save"))
-					((Button)c).PerformClick();
+					dialog.BeginInvoke((MethodInvoker)((Button)c).PerformClick);
 		}
 
 		static IEnumerable<Control> All(Control parent)
