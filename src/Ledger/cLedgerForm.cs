@@ -1345,9 +1345,7 @@ namespace LumberAid.Ledger
 				dtpDate.Checked = true;
 					
 				txtInvoiceNumber.Text = fgLedger[e.NewRange.r1,"InvoiceId"].ToString();
-				// SelectedValue is set from a string, so the match depends on how the bound
-				// type_id column compares to that text.
-				cboType.SelectedValue = ((int)fgLedger[e.NewRange.r1,"Type"]).ToString();
+				cboType.SelectedValue = (int)fgLedger[e.NewRange.r1,"Type"];
 				txtAmount.Text = ((decimal)fgLedger[e.NewRange.r1,"Amount"]).ToString("C");
 				txtReference.Text = (string)fgLedger[e.NewRange.r1,"Reference"];
 				// The invoice number identifies the row for the update and delete procedures, so

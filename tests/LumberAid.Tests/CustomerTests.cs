@@ -37,6 +37,13 @@ namespace LumberAid.Tests
 
 			Harness.Type(form, "txtCity", "Springfield");
 			Harness.Type(form, "txtHome", "555-123-4567");
+			Harness.Get<TabControl>(form, "tabCustomer").SelectedIndex = 1;
+			Harness.Get<ComboBox>(form, "cboCCType").SelectedValue = 2;
+			DateTimePicker expires = Harness.Get<DateTimePicker>(form, "dtpCCDate");
+			expires.Value = new DateTime(2027, 5, 1);
+			expires.Checked = true;
+			foreach (string field in new[] {"cboCCType", "dtpCCDate"})
+				Harness.Get<Control>(form, field).DataBindings[0].WriteValue();
 			Assert.Empty(Harness.Call(form, "btnSave_Click"));
 			main.Close();
 
@@ -45,6 +52,8 @@ namespace LumberAid.Tests
 			Harness.Call(form, "btnGetCustomer_Click");
 			Assert.Equal("Springfield", Harness.Get<TextBox>(form, "txtCity").Text);
 			Assert.Equal("555-123-4567", Harness.Get<TextBox>(form, "txtHome").Text);
+			Assert.Equal(2, Harness.Get<ComboBox>(form, "cboCCType").SelectedValue);
+			Assert.Equal(new DateTime(2027, 5, 1), Harness.Get<DateTimePicker>(form, "dtpCCDate").Value.Date);
 			main.Close();
 		}
 

@@ -84,6 +84,8 @@ namespace LumberAid.Tests
 
 			grid.Select(1, 5);
 			Assert.Equal("C1", Harness.Get<Control>(form, "txtInvoiceNumber").Text);
+			Assert.Equal(1, Harness.Get<ComboBox>(form, "cboType").SelectedValue);
+			Assert.Equal("$5.00", Harness.Get<Control>(form, "txtAmount").Text);
 			Assert.Equal("", Enter(form, "C1", 2, "7", new DateTime(2026, 11, 1)));
 			Assert.Null(grid[1, "Taxable"]);
 			Assert.Equal(7m, grid[1, "NonTaxable"]);
