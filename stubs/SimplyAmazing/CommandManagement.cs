@@ -55,6 +55,7 @@ namespace SimplyAmazing.CommandManagement
 
 	public class CommandInstanceCollection
 	{
+		private static List<MenuItem> boundItems = new List<MenuItem>();
 		private Command command;
 
 		internal CommandInstanceCollection(Command command)
@@ -74,6 +75,10 @@ namespace SimplyAmazing.CommandManagement
 				if (item != null)
 				{
 					item.Click += delegate { command.Execute(); };
+					MenuItem parent = item.Parent as MenuItem;
+					if (parent != null && !boundItems.Exists(delegate(MenuItem other) { return other.Parent == parent; }))
+						parent.Popup += new EventHandler(OnPopup);
+					boundItems.Add(item);
 				}
 				else if (button != null)
 				{
@@ -82,6 +87,26 @@ namespace SimplyAmazing.CommandManagement
 						if (e.Button == button)
 							command.Execute();
 					};
+				}
+			}
+		}
+
+		/// <summary>
+		/// Mono merges an MDI child's menu into its parent's as copies that keep the Enabled they had
+		/// when merged, where .NET's copies share it. A copy carries the Popup handlers of the item it
+		/// was made from, so when a merged menu opens, its items take the Enabled of the menu items
+		/// of the main window and of its active child.
+		/// </summary>
+		private static void OnPopup(object sender, EventArgs e)
+		{
+			foreach (MenuItem copy in ((MenuItem)sender).MenuItems)
+			{
+				foreach (MenuItem item in boundItems)
+				{
+					Form owner = item.GetMainMenu() == null ? null : item.GetMainMenu().GetForm();
+					if (item.Text == copy.Text && owner != null && !owner.IsDisposed
+						&& (owner.MdiParent == null || owner.MdiParent.ActiveMdiChild == owner))
+						copy.Enabled = item.Enabled;
 				}
 			}
 		}
