@@ -55,7 +55,9 @@ namespace LumberAid.Tests
 		// Loads a customer in the Customer Information window, as a pick in the number lookup and Ok.
 		static void Load(Form form, int number)
 		{
-			Harness.Get<ComboBox>(form, "cboCustomerNumber").SelectedValue = number;
+			ComboBox lookup = Harness.Get<ComboBox>(form, "cboCustomerNumber");
+			lookup.SelectedValue = number;
+			Assert.Equal(number, lookup.SelectedValue);
 			Assert.Empty(Harness.Call(form, "btnGetCustomer_Click"));
 		}
 

@@ -98,6 +98,7 @@ namespace LumberAid.Tests
 			Form form = Harness.Open("mnuCustomer", out main);
 			Harness.Get<ComboBox>(form, "cboCustomerNumber").SelectedValue = number;
 			Harness.Call(form, "btnGetCustomer_Click");
+			Assert.Equal("Fox", Harness.Get<TextBox>(form, "txtLastName").Text);
 			Assert.StartsWith("Are you sure", Harness.Call(form, "btnDelete_Click", "Yes")[0]);
 			Harness.Click(form, "mnuClose");
 			Assert.True(form.IsDisposed);
