@@ -68,21 +68,24 @@ namespace LumberAid.Tests
 			Assert.Empty(Harness.Call(form, "btnAdd_Click"));
 		}
 
-		static int LastJob()
+		static string[] Printed()
 		{
-			return !Directory.Exists(Pdf) ? 0 : Directory.GetFiles(Pdf, "*job_*.pdf")
-				.Select(f => int.Parse(Regex.Match(f, @"job_(\d+)\.pdf$").Groups[1].Value)).DefaultIfEmpty(0).Max();
+			return Directory.Exists(Pdf) ? Directory.GetFiles(Pdf, "*.pdf") : new string[0];
 		}
 
-		/// <summary>Clicks the menu item (no message may show) and waits, up to 30 s, for the
-		/// next print job's PDF to be complete; returns its path.</summary>
+		/// <summary>Clicks the menu item (no message may show) and waits, up to 30 s, for a new PDF
+		/// in ~/PDF to be complete; returns its path.</summary>
 		static string Print(Form form, string menuItem)
 		{
-			string file = Path.Combine(Pdf, "Untitled___1__enable-job_" + (LastJob() + 1) + ".pdf");
+			string[] before = Printed();
 			Assert.Empty(Harness.Click(form, menuItem));
-			for (int i = 0; i < 300 && !(File.Exists(file) && File.ReadAllText(file).TrimEnd().EndsWith("%%EOF")); i++)
+			string file = null;
+			for (int i = 0; i < 300 && file == null; i++)
+			{
 				Thread.Sleep(100);
-			Assert.True(File.Exists(file), menuItem + " printed no " + file);
+				file = Printed().Except(before).FirstOrDefault(f => File.ReadAllText(f).TrimEnd().EndsWith("%%EOF"));
+			}
+			Assert.True(file != null, menuItem + " printed no PDF");
 			return file;
 		}
 
@@ -205,14 +208,14 @@ namespace LumberAid.Tests
 			Setup();
 			Form main;
 			Form form = Ledger(b, out main);
-			int before = LastJob();
+			string[] before = Printed();
 			Assert.Equal(new[] {"Please select a statment date before printing."}, Harness.Click(form, "mnuStatement"));
 			Assert.Equal(new[] {"Please select a statement date before printing."}, Harness.Click(form, "mnuMonthlyTotal"));
 			Assert.Equal(new[] {"Please select a statement date before printing."}, Harness.Click(form, "mnuMonthlyDetail"));
-			// With the date the statement prints as the very next job: none was queued before it.
+			// With the date the statement prints, and it is the only PDF since: none was queued before it.
 			Date(form, "dtpStatementDate", statement);
 			string pdf = Print(form, "mnuStatement");
-			Assert.EndsWith("job_" + (before + 1) + ".pdf", pdf);
+			Assert.Equal(new[] {pdf}, Printed().Except(before));
 			Assert.Matches(Row("Name:", "Bob Birch"), Text(pdf));
 			main.Close();
 		}
