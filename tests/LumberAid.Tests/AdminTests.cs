@@ -52,15 +52,6 @@ namespace LumberAid.Tests
 			File.Delete(file);
 		}
 
-		// Loads a customer in the Customer Information window, as a pick in the number lookup and Ok.
-		static void Load(Form form, int number)
-		{
-			ComboBox lookup = Harness.Get<ComboBox>(form, "cboCustomerNumber");
-			lookup.SelectedValue = number;
-			Assert.Equal(number, lookup.SelectedValue);
-			Assert.Empty(Harness.Call(form, "btnGetCustomer_Click"));
-		}
-
 		[Fact]
 		public void RestoreBringsBackAChangedAndADeletedCustomer()
 		{
@@ -70,9 +61,9 @@ namespace LumberAid.Tests
 			Form main;
 			Form form = Harness.Open("mnuCustomer", out main);
 			Harness.Click(main, "mnuBackup", file, "Yes");
-			Load(form, gone);
+			Harness.LoadCustomer(form, gone);
 			Harness.Call(form, "btnDelete_Click", "Yes");
-			Load(form, kept);
+			Harness.LoadCustomer(form, kept);
 			Harness.Type(form, "txtFirstName", "Changed");
 			Harness.Call(form, "btnSave_Click");
 			Assert.Equal("Changed", Column("first_name", kept));
@@ -83,7 +74,7 @@ namespace LumberAid.Tests
 
 			form = Harness.Open("mnuCustomer", out main);
 			Assert.Single(Harness.Get<DataSet>(form, "dsLookup").Tables["NumberLookup"].Select("Value = " + gone));
-			Load(form, kept);
+			Harness.LoadCustomer(form, kept);
 			Assert.Equal("Hal", Harness.Get<TextBox>(form, "txtFirstName").Text);
 			main.Close();
 		}

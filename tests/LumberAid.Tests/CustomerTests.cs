@@ -30,8 +30,7 @@ namespace LumberAid.Tests
 			int number = Harness.AddCustomer("Carl", "Dunn", "Dunn Builders", "");
 			Form main;
 			Form form = Harness.Open("mnuCustomer", out main);
-			Harness.Get<ComboBox>(form, "cboCustomerNumber").SelectedValue = number;
-			Harness.Call(form, "btnGetCustomer_Click");
+			Harness.LoadCustomer(form, number);
 			Assert.Equal("Dunn Builders", Harness.Get<TextBox>(form, "txtCompanyName").Text);
 			Assert.Equal("", Harness.Get<TextBox>(form, "txtStartingBalance").Text);
 
@@ -48,8 +47,7 @@ namespace LumberAid.Tests
 			main.Close();
 
 			form = Harness.Open("mnuCustomer", out main);
-			Harness.Get<ComboBox>(form, "cboCustomerNumber").SelectedValue = number;
-			Harness.Call(form, "btnGetCustomer_Click");
+			Harness.LoadCustomer(form, number);
 			Assert.Equal("Springfield", Harness.Get<TextBox>(form, "txtCity").Text);
 			Assert.Equal("555-123-4567", Harness.Get<TextBox>(form, "txtHome").Text);
 			Assert.Equal(2, Harness.Get<ComboBox>(form, "cboCCType").SelectedValue);
@@ -96,8 +94,7 @@ namespace LumberAid.Tests
 			int number = Harness.AddCustomer("Eve", "Fox", "", "");
 			Form main;
 			Form form = Harness.Open("mnuCustomer", out main);
-			Harness.Get<ComboBox>(form, "cboCustomerNumber").SelectedValue = number;
-			Harness.Call(form, "btnGetCustomer_Click");
+			Harness.LoadCustomer(form, number);
 			Assert.Equal("Fox", Harness.Get<TextBox>(form, "txtLastName").Text);
 			Assert.StartsWith("Are you sure", Harness.Call(form, "btnDelete_Click", "Yes")[0]);
 			Harness.Click(form, "mnuClose");

@@ -69,6 +69,15 @@ namespace LumberAid.Tests
 			return number;
 		}
 
+		/// <summary>Picks the customer in the Customer window's number lookup and presses Ok.</summary>
+		public static void LoadCustomer(Form form, int number)
+		{
+			ComboBox lookup = Get<ComboBox>(form, "cboCustomerNumber");
+			lookup.SelectedValue = number;
+			Xunit.Assert.Equal(number, lookup.SelectedValue);
+			Xunit.Assert.Empty(Call(form, "btnGetCustomer_Click"));
+		}
+
 		/// <summary>Runs a private handler; each answer closes the next dialog it opens: "Yes",
 		/// "No", "OK" for a message box, a path for a file dialog, "Cancel" for either. The texts of
 		/// the message boxes are returned.</summary>
