@@ -20,8 +20,13 @@ namespace LumberAid.Tests
 			return Path.Combine(Path.GetTempPath(), "admintest-" + Guid.NewGuid().ToString("N") + ext);
 		}
 
+		static string SharedData(string file)
+		{
+			return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../../shared/data", file));
+		}
+
 		// A column of the customer as the database holds it; null when there is no such customer.
-		static string Column(string column, int number)
+		static object Column(string column, int number)
 		{
 			NameValueCollection config = (NameValueCollection)ConfigurationSettings.GetConfig("settings/database");
 			using (SqlConnection con = new SqlConnection(config["dsn"]))
@@ -29,7 +34,7 @@ namespace LumberAid.Tests
 			{
 				cmd.Parameters.AddWithValue("@id", number);
 				con.Open();
-				return cmd.ExecuteScalar() as string;
+				return cmd.ExecuteScalar();
 			}
 		}
 
@@ -132,12 +137,30 @@ namespace LumberAid.Tests
 		[Fact]
 		public void ConvertOfAnMdbWithoutCustomerTableNamesTheMissingTable()
 		{
-			string mdb = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../../shared/data/nwind.mdb"));
+			string mdb = SharedData("nwind.mdb");
 			Form main;
 			Form admin = Admin(out main);
 			List<string> shown = Harness.Call(admin, "btnConvertBal_Click", mdb);
 			main.Close();
 			Assert.Equal(new[] {"There has been a fatal error, please contact your administrator.\nError: Table Customer does not exist in this database."}, shown);
+		}
+
+		[Fact]
+		public void ConvertSetsTheStartingBalancesOfTheMdbFileCustomersAndNoOthers()
+		{
+			// customers.mdb numbers its customers 1 to 77; 5 has 21.35 and 7 has 30.00.
+			Harness.AddCustomer("Lou", "Five", "", "1.00", 5);
+			Harness.AddCustomer("Mae", "Seven", "", "2.00", 7);
+			int other = Harness.AddCustomer("Ned", "Other", "", "250.75");
+			Assert.Equal(1.00m, Column("starting_balance", 5));
+			Form main;
+			Form admin = Admin(out main);
+			List<string> shown = Harness.Call(admin, "btnConvertBal_Click", SharedData("customers.mdb"));
+			main.Close();
+			Assert.Empty(shown);
+			Assert.Equal(21.35m, Column("starting_balance", 5));
+			Assert.Equal(30.00m, Column("starting_balance", 7));
+			Assert.Equal(250.75m, Column("starting_balance", other));
 		}
 	}
 }

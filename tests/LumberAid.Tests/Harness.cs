@@ -52,12 +52,14 @@ namespace LumberAid.Tests
 			return main.MdiChildren[0];
 		}
 
-		/// <summary>Adds a customer through the Customer Information window, as a user does.</summary>
-		public static int AddCustomer(string first, string last, string company, string balance)
+		/// <summary>Adds a customer through the Customer Information window, as a user does; with a
+		/// number that is already taken, that customer is saved with these values instead.</summary>
+		public static int AddCustomer(string first, string last, string company, string balance, int number = 0)
 		{
 			Form main;
 			Form form = Open("mnuCustomer", out main);
-			int number = NewNumber();
+			if (number == 0)
+				number = NewNumber();
 			Get<Control>(form, "cboCustomerNumber").Text = number.ToString();
 			Call(form, "btnGetCustomer_Click", "Yes");
 			Type(form, "txtFirstName", first);
