@@ -28,14 +28,10 @@ sql -e "CREATE USER IF NOT EXISTS 'lumberaid'@'localhost' IDENTIFIED BY 'lumbera
 	GRANT ALL PRIVILEGES ON *.* TO 'lumberaid'@'%' WITH GRANT OPTION;"
 if [ -z "$(sql -N -e "SHOW DATABASES LIKE 'LumberAid'")" ]; then
 	sql -e "CREATE DATABASE LumberAid"
-	if [ -f "$here/../src/Database/LumberAid.sql" ]; then
-		sql LumberAid < "$here/../src/Database/LumberAid.sql" || { sql -e "DROP DATABASE LumberAid"; exit 1; }
-	fi
+	sql LumberAid < "$here/../src/Database/LumberAid.sql" || { sql -e "DROP DATABASE LumberAid"; exit 1; }
 fi
 
-if [ -f "$here/printer/setup.sh" ]; then
-	bash "$here/printer/setup.sh"
-fi
+bash "$here/printer/setup.sh"
 
 if ! answers "$port"; then
 	dotnet build -c Release -nologo -v q "$here/SqlServer/SqlServer.csproj" > "$run/sqlstub-build.log" 2>&1 \
