@@ -57,7 +57,8 @@ namespace SqlServerStandIn
 				while (true)
 				{
 					int type;
-					byte[] msg = ReadMessage(out type);
+					bool reset;
+					byte[] msg = ReadMessage(out type, out reset);
 					if (type == 18)
 					{
 						// PRELOGIN: VERSION, ENCRYPTION (2 = not supported), INSTOPT, THREADID, MARS (off)
@@ -74,6 +75,8 @@ namespace SqlServerStandIn
 						r.ReadBytes(r.ReadInt32() - 4);	// ALL_HEADERS
 						try
 						{
+							if (reset)	// a pooled connection taken again starts with a fresh session
+								db.ResetConnectionAsync().AsTask().Wait();
 							if (type == 1)
 								Batch(Encoding.Unicode.GetString(r.ReadBytes(msg.Length - (int)r.BaseStream.Position)));
 							else
@@ -104,17 +107,19 @@ namespace SqlServerStandIn
 			}
 		}
 
-		byte[] ReadMessage(out int type)
+		byte[] ReadMessage(out int type, out bool reset)
 		{
 			MemoryStream m = new MemoryStream();
 			byte[] h = new byte[8];
+			reset = false;
 			do
 			{
 				net.ReadExactly(h);
+				reset |= (h[1] & 0x18) != 0;	// RESETCONNECTION, RESETCONNECTIONSKIPTRAN
 				byte[] data = new byte[((h[2] << 8) | h[3]) - 8];
 				net.ReadExactly(data);
 				m.Write(data);
-			} while ((h[1] & 1) == 0);	// status bit 1: end of message; the reset-connection bits are ignored
+			} while ((h[1] & 1) == 0);	// status bit 1: end of message
 			type = h[0];
 			return m.ToArray();
 		}
