@@ -451,6 +451,7 @@ namespace LumberAid.Core
 				// Close() here closes the main workspace window, and with it every MDI child
 				// window.
 				Close();
+				return;
 			}
 
 			//

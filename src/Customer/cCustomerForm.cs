@@ -1366,9 +1366,8 @@ namespace LumberAid.Customer
             catch (System.Exception inputException)
             {
                 MessageBox.Show(this, "Error retrieving history data.  Please contact your system administrator.\n" + inputException.Message, "Critical Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                // Close does not return, so printing is still tried with an empty dataset after a
-                // fetch error.
                 this.Close();
+                return;
             }
     
             try
@@ -1413,6 +1412,7 @@ namespace LumberAid.Customer
             {
                 MessageBox.Show(this, "Error retrieving history data.  Please contact your system administrator.\n" + inputException.Message, "Critical Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 this.Close();
+                return;
             }
 
             try
@@ -1670,7 +1670,16 @@ namespace LumberAid.Customer
                 // The adapter uses Error for missing mapping and schema actions. A column from
                 // spCustomerSelect that is not in the table mappings makes this Fill throw instead
                 // of being dropped silently.
-                daCustomer.Fill(this.Customer);
+                try
+                {
+                    daCustomer.Fill(this.Customer);
+                }
+                catch (System.Exception inputException)
+                {
+                    MessageBox.Show(this, "Database Error retrieving customer data.  Please contact your system administrator.\n" + inputException.Message, "Critical Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    this.Close();
+                    return;
+                }
             }
 
             enableCustomerFields();
@@ -1686,7 +1695,16 @@ namespace LumberAid.Customer
                 // The row is only marked deleted; daCustomer.Update then calls spCustomerDelete
                 // with the original customer_id.
                 Customer.Customer[0].Delete();
-                daCustomer.Update(Customer);
+                try
+                {
+                    daCustomer.Update(Customer);
+                }
+                catch (System.Exception inputException)
+                {
+                    MessageBox.Show(this, "Database Error deleting customer data.  Please contact your system administrator.\n" + inputException.Message, "Critical Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    this.Close();
+                    return;
+                }
 
                 // The matching entries are removed from the in-memory lookups so the combos stop
                 // offering the deleted customer without a reload from the database.
@@ -1734,9 +1752,8 @@ namespace LumberAid.Customer
             catch (System.Exception inputException)
             {
                 MessageBox.Show(this, "Database Error saving customer data.  Please contact your system administrator.\n" + inputException.Message, "Critical Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                // Close only posts the close, so execution carries on into the lookup reload below
-                // even after a failed save.
                 this.Close();
+                return;
             }
 
             // Only the name and number lookups are reloaded so a newly added customer appears in
@@ -1763,6 +1780,7 @@ namespace LumberAid.Customer
             {
                 MessageBox.Show(this, "Database Error retrieving customer lookup data.  Please contact your system administrator.\n" + inputException.Message, "Critical Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 this.Close();
+                return;
             }
 
             // The number combo is re-pointed at the saved customer and the name combo is cleared.

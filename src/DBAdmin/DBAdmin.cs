@@ -232,10 +232,11 @@ namespace LumberAid.DBAdmin
 			}
 			finally 
 			{
-				// If the dialog succeeds but creating a connection throws, SQLCmd or AccCmd is
-				// still null here.
-				SQLCmd.Connection.Close();
-				AccCmd.Connection.Close();
+				// If creating a connection throws, SQLCmd or AccCmd is still null here.
+				if(SQLCmd != null)
+					SQLCmd.Connection.Close();
+				if(AccCmd != null)
+					AccCmd.Connection.Close();
 			}
 		}
 
@@ -266,6 +267,7 @@ namespace LumberAid.DBAdmin
 
 				SQLCmd.Connection.Open();
 				SQLCmd.CommandText = sRead.ReadToEnd();
+				sRead.Close();
 				SQLCmd.ExecuteNonQuery();
 
 			}
@@ -277,7 +279,8 @@ namespace LumberAid.DBAdmin
 			{
 				// Runs after the error message too, so "Completed" appears even when the script
 				// failed.
-				SQLCmd.Connection.Close();
+				if(SQLCmd != null)
+					SQLCmd.Connection.Close();
 				MessageBox.Show(this,"Completed, click ok to continue.");
 			}
 		}
@@ -291,14 +294,23 @@ namespace LumberAid.DBAdmin
 		{
 
 			SortedList sProc = new SortedList();
-			DirectoryInfo diSp = new DirectoryInfo(Application.StartupPath + "\\update\\");
-			FileInfo[] fiSp = diSp.GetFiles("*.sql");
-			
-			foreach(FileInfo temp in fiSp)
+			try
 			{
-				StreamReader sRead = new StreamReader(temp.FullName,Encoding.ASCII);
-				sProc.Add(temp.Name,sRead.ReadToEnd());
-			}//foreach
+				DirectoryInfo diSp = new DirectoryInfo(Application.StartupPath + "\\update\\");
+				FileInfo[] fiSp = diSp.GetFiles("*.sql");
+			
+				foreach(FileInfo temp in fiSp)
+				{
+					StreamReader sRead = new StreamReader(temp.FullName,Encoding.ASCII);
+					sProc.Add(temp.Name,sRead.ReadToEnd());
+					sRead.Close();
+				}//foreach
+			}
+			catch(Exception f1)
+			{
+				MessageBox.Show(this,"There has been a fatal error, please contact your administrator.\n" + f1.Message,"Error",MessageBoxButtons.OK);
+				return;
+			}
 
 			{
 				SqlConnection SQLCon = null;
@@ -324,10 +336,15 @@ namespace LumberAid.DBAdmin
 					{
 						MessageBox.Show(this,"There has been a fatal error, please contact your administrator.\n" + f1.Message,"Error",MessageBoxButtons.OK);
 					}
+					finally
+					{
+						if(SQLCmd != null)
+							SQLCmd.Connection.Close();
+					}
 				}
 
-				// Only the connection of the last script is closed here. With no .sql files,
-				// SQLCmd stays null and only the completion message is shown.
+				// Each script's connection is closed in the loop. With no .sql files, SQLCmd stays
+				// null and only the completion message is shown.
 				if(SQLCmd != null)
 				{
 					SQLCmd.Connection.Close();

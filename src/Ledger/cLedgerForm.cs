@@ -201,9 +201,8 @@ namespace LumberAid.Ledger
 			catch(Exception ex)
 			{
 				MessageBox.Show(this,"Error retrieving Monthly Total data.  Please contact your system administrator.\n" + ex.Message,"Critical Error",MessageBoxButtons.OK, MessageBoxIcon.Error);
-				// Close does not end this method, so the code goes on to try printing with the
-				// unfilled DataSet.
 				Close();
+				return;
 			}
 			
 			try
@@ -248,6 +247,7 @@ namespace LumberAid.Ledger
 			{
 				MessageBox.Show(this,"Error retrieving Monthly Total data.  Please contact your system administrator.\n" + ex.Message,"Critical Error",MessageBoxButtons.OK, MessageBoxIcon.Error);
 				Close();
+				return;
 			}
 			
 			try
@@ -297,6 +297,7 @@ namespace LumberAid.Ledger
 			{
 				MessageBox.Show(this,"Error retrieving Statement data.  Please contact your system administrator.\n" + ex.Message,"Critical Error",MessageBoxButtons.OK, MessageBoxIcon.Error);
 				Close();
+				return;
 			}
 			
 			try
@@ -337,6 +338,7 @@ namespace LumberAid.Ledger
 			{
 				MessageBox.Show(this,"Error retrieving history data.  Please contact your system administrator.\n" + ex.Message,"Critical Error",MessageBoxButtons.OK, MessageBoxIcon.Error);
 				Close();
+				return;
 			}
 			
 			try
@@ -1014,13 +1016,14 @@ namespace LumberAid.Ledger
 
 			// The grid is filled before enableLedgerFields runs, so scrolling to the last row
 			// there sees the loaded rows.
-			InitializeFlexGrid();
+			if(!InitializeFlexGrid())
+				return;
 			clearLedgerFields();
 			enableLedgerFields();
 			sbpAction.Text = "Customer #: " + CustomerNumber;
 		}
 
-		private void InitializeFlexGrid()
+		private bool InitializeFlexGrid()
 		{
 			System.Data.SqlClient.SqlDataReader dr  = null;
 			decimal dBalance = 0;
@@ -1034,11 +1037,11 @@ namespace LumberAid.Ledger
 			{
 				MessageBox.Show(this,"Database Error retrieving ledger data.  Please contact your system administrator.\n" + ex.Message,"Critical Error",MessageBoxButtons.OK, MessageBoxIcon.Error);
 				Close();
-				return;
+				return false;
 			}
 			// Result set 1 is expected to hold one row whose first column is the opening balance;
-			// if it is empty, startingBalance keeps whatever value the previous customer left in
-			// it.
+			// if it is empty, the opening balance is zero.
+			startingBalance = 0;
 			if(dr.Read())
 			{
 				startingBalance = (decimal)dr[0];
@@ -1108,6 +1111,7 @@ namespace LumberAid.Ledger
 			lblPrevious.Text = "Previous Balance: " + dBalance.ToString("C");
 			cmLedgerSelect.Connection.Close();
 			fgLedger.Cols["StatementDate"].Style.BackColor = System.Drawing.Color.LightSteelBlue;
+			return true;
 		}
 
 		private void btnAdd_Click(object sender, System.EventArgs e)
@@ -1377,6 +1381,7 @@ namespace LumberAid.Ledger
 			{
 				MessageBox.Show(this,"Database Error deleting ledger data.  Please contact your system administrator.\n" + exc.Message,"Critical Error",MessageBoxButtons.OK,MessageBoxIcon.Error);
 				Close();
+				return;
 			}
 			finally
 			{
@@ -1502,6 +1507,7 @@ namespace LumberAid.Ledger
 			{
 				MessageBox.Show(this,"Error retrieving history data.  Please contact your system administrator.\n" + ex.Message,"Critical Error",MessageBoxButtons.OK, MessageBoxIcon.Error);
 				Close();
+				return;
 			}
 			
 			try

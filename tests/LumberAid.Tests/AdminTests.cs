@@ -5,6 +5,7 @@ using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -100,6 +101,24 @@ namespace LumberAid.Tests
 		}
 
 		[Fact]
+		public void UpdateOfAScriptThatCannotBeOpenedShowsWhy()
+		{
+			string file = NewFile(".sql");
+			File.WriteAllText(file, "SELECT 1;");
+			Form main;
+			Form admin = Admin(out main);
+			List<string> shown;
+			// Held open with no sharing, the script cannot be opened by the program.
+			using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+				shown = Harness.Call(admin, "btnSPUpdate_Click", file);
+			main.Close();
+			File.Delete(file);
+			Assert.StartsWith("There has been a fatal error, please contact your administrator.\n", shown[0]);
+			Assert.Contains(file, shown[0]);
+			Assert.Equal(Completed, shown[1]);
+		}
+
+		[Fact]
 		public void DBUpdateRunsEveryScriptInNameOrderOnItsOwnConnectionPastAFailingOne()
 		{
 			int number = Harness.AddCustomer("Kim", "Batch", "", "");
@@ -135,6 +154,30 @@ namespace LumberAid.Tests
 		}
 
 		[Fact]
+		public void DBUpdateWithoutAnUpdateFolderShowsWhy()
+		{
+			string dir = Path.Combine(Application.StartupPath, "update");
+			bool moved = Directory.Exists(dir);
+			if (moved)
+				Directory.Move(dir, dir + "-away");
+			Form main;
+			Form admin = Admin(out main);
+			List<string> shown;
+			try
+			{
+				shown = Harness.Call(admin, "btnDBUpdate_Click");
+			}
+			finally
+			{
+				if (moved)
+					Directory.Move(dir + "-away", dir);
+				main.Close();
+			}
+			Assert.Single(shown);
+			Assert.StartsWith("There has been a fatal error, please contact your administrator.\n", shown[0]);
+		}
+
+		[Fact]
 		public void ConvertOfAnMdbWithoutCustomerTableNamesTheMissingTable()
 		{
 			string mdb = SharedData("nwind.mdb");
@@ -143,6 +186,20 @@ namespace LumberAid.Tests
 			List<string> shown = Harness.Call(admin, "btnConvertBal_Click", mdb);
 			main.Close();
 			Assert.Equal(new[] {"There has been a fatal error, please contact your administrator.\nError: Table Customer does not exist in this database."}, shown);
+		}
+
+		[Fact]
+		public void ConvertWithAMalformedDatabaseSettingShowsWhy()
+		{
+			Form main;
+			Form admin = Admin(out main);
+			NameValueCollection config = new NameValueCollection();
+			config["dsn"] = "LumberAid";
+			admin.GetType().GetField("dataConfig", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(admin, config);
+			List<string> shown = Harness.Call(admin, "btnConvertBal_Click", SharedData("customers.mdb"));
+			main.Close();
+			Assert.Single(shown);
+			Assert.StartsWith("There has been a fatal error, please contact your administrator.\n", shown[0]);
 		}
 
 		[Fact]
