@@ -7,7 +7,6 @@ using System.Data.SqlClient;
 using System.Configuration;
 using System.Collections.Specialized;
 using LumberAid.Customer;
-using QualaTec = SimplyAmazing;
 
 namespace LumberAid.Ledger
 {
@@ -19,7 +18,7 @@ namespace LumberAid.Ledger
 		private System.Windows.Forms.StatusBarPanel sbpInfo;
 		private System.Windows.Forms.StatusBarPanel sbpAction;
 		private System.Windows.Forms.GroupBox grpCustomerLookup;
-		private QualaTec.Controls.AutoCompleteComboBox cboCustomerNumber;
+		private SimplyAmazing.Controls.AutoCompleteComboBox cboCustomerNumber;
 		private System.Windows.Forms.Button btnGetCustomer;
 		private System.Windows.Forms.Label lblCustomerName;
 		private System.Windows.Forms.Label lblCustomerNumber;
@@ -29,15 +28,15 @@ namespace LumberAid.Ledger
 		private System.Windows.Forms.MenuItem mnuReports;
 		private System.Windows.Forms.MenuItem mnuStatement;
 		private System.Windows.Forms.MenuItem mnuHistory;
-		private QualaTec.CommandManagement.CommandManager cmdMgr;
+		private SimplyAmazing.CommandManagement.CommandManager cmdMgr;
 		private dsCustomerLookup dsLookup;
-		private QualaTec.Controls.AutoCompleteComboBox cboCustomerName;
+		private SimplyAmazing.Controls.AutoCompleteComboBox cboCustomerName;
 		private System.Windows.Forms.MenuItem menuItem2;
 		private System.Data.SqlClient.SqlConnection cnLumberAid;
 		private System.Windows.Forms.Label lblStatementDate;
 		private System.Windows.Forms.GroupBox grpStatement;
 		private System.Windows.Forms.Label lblDate;
-		private QualaTec.Controls.DBDateTimePicker dtpDate;
+		private SimplyAmazing.Controls.DBDateTimePicker dtpDate;
 		private System.Windows.Forms.Label lblAmount;
 		private System.Windows.Forms.TextBox txtAmount;
 		private System.Windows.Forms.Label lblType;
@@ -55,7 +54,7 @@ namespace LumberAid.Ledger
 		private dsLedger Ledger;
 		private System.Data.SqlClient.SqlCommand cmTypeLookup;
 		private System.Data.SqlClient.SqlDataAdapter daTypeLookup;
-		private QualaTec.Controls.DBDateTimePicker dtpStatementDate;
+		private SimplyAmazing.Controls.DBDateTimePicker dtpStatementDate;
 		private System.Collections.Specialized.NameValueCollection dataConfig;
 		private System.Windows.Forms.Button btnDelete;
 		private static cLedgerForm instance = null;
@@ -159,13 +158,13 @@ namespace LumberAid.Ledger
 
 		private void InitializeCommandManager()
 		{
-			cmdMgr = new QualaTec.CommandManagement.CommandManager();
-			cmdMgr.Commands.Add(new QualaTec.CommandManagement.Command("FileClose",new QualaTec.CommandManagement.Command.ExecuteHandler(OnClose),null));
-			cmdMgr.Commands.Add(new QualaTec.CommandManagement.Command("ReportStatement",new QualaTec.CommandManagement.Command.ExecuteHandler(OnStatement),null));
-			cmdMgr.Commands.Add(new QualaTec.CommandManagement.Command("ReportHistory",new QualaTec.CommandManagement.Command.ExecuteHandler(OnHistory),null));
-			cmdMgr.Commands.Add(new QualaTec.CommandManagement.Command("ReportHistoryLastPage",new QualaTec.CommandManagement.Command.ExecuteHandler(OnHistoryLastPage),null));
-			cmdMgr.Commands.Add(new QualaTec.CommandManagement.Command("ReportMonthlyTotal",new QualaTec.CommandManagement.Command.ExecuteHandler(OnMonthlyTotal),null));
-			cmdMgr.Commands.Add(new QualaTec.CommandManagement.Command("ReportMonthlyDetail",new QualaTec.CommandManagement.Command.ExecuteHandler(OnMonthlyDetail),null));
+			cmdMgr = new SimplyAmazing.CommandManagement.CommandManager();
+			cmdMgr.Commands.Add(new SimplyAmazing.CommandManagement.Command("FileClose",new SimplyAmazing.CommandManagement.Command.ExecuteHandler(OnClose),null));
+			cmdMgr.Commands.Add(new SimplyAmazing.CommandManagement.Command("ReportStatement",new SimplyAmazing.CommandManagement.Command.ExecuteHandler(OnStatement),null));
+			cmdMgr.Commands.Add(new SimplyAmazing.CommandManagement.Command("ReportHistory",new SimplyAmazing.CommandManagement.Command.ExecuteHandler(OnHistory),null));
+			cmdMgr.Commands.Add(new SimplyAmazing.CommandManagement.Command("ReportHistoryLastPage",new SimplyAmazing.CommandManagement.Command.ExecuteHandler(OnHistoryLastPage),null));
+			cmdMgr.Commands.Add(new SimplyAmazing.CommandManagement.Command("ReportMonthlyTotal",new SimplyAmazing.CommandManagement.Command.ExecuteHandler(OnMonthlyTotal),null));
+			cmdMgr.Commands.Add(new SimplyAmazing.CommandManagement.Command("ReportMonthlyDetail",new SimplyAmazing.CommandManagement.Command.ExecuteHandler(OnMonthlyDetail),null));
 			cmdMgr.Commands["ReportStatement"].CommandInstances.Add(mnuStatement);
 			cmdMgr.Commands["ReportHistory"].CommandInstances.Add(mnuHistory);
 			cmdMgr.Commands["ReportHistoryLastPage"].CommandInstances.Add(mnuHistoryLastPage);
@@ -174,7 +173,7 @@ namespace LumberAid.Ledger
 			cmdMgr.Commands["ReportMonthlyDetail"].CommandInstances.Add(mnuMonthlyDetail);
 		}
 
-		private void OnMonthlyDetail(QualaTec.CommandManagement.Command cmd)
+		private void OnMonthlyDetail(SimplyAmazing.CommandManagement.Command cmd)
 		{
 			System.Data.DataSet Ledger = new System.Data.DataSet();
 			System.Data.SqlClient.SqlCommand cmMonthlyDetail = new System.Data.SqlClient.SqlCommand("sprpMonthlyDetail",cnLumberAid);
@@ -221,7 +220,7 @@ namespace LumberAid.Ledger
 			}		
 		}
 
-		private void OnMonthlyTotal(QualaTec.CommandManagement.Command cmd)
+		private void OnMonthlyTotal(SimplyAmazing.CommandManagement.Command cmd)
 		{
 			System.Data.DataSet Ledger = new System.Data.DataSet();
 			System.Data.SqlClient.SqlCommand cmMonthlyTotal = new System.Data.SqlClient.SqlCommand("sprpMonthlyTotal",cnLumberAid);
@@ -265,7 +264,7 @@ namespace LumberAid.Ledger
 			}		
 		}
 
-		private void OnStatement(QualaTec.CommandManagement.Command cmd)
+		private void OnStatement(SimplyAmazing.CommandManagement.Command cmd)
 		{
 			System.Data.DataSet Ledger = new System.Data.DataSet();
 			System.Data.SqlClient.SqlCommand cmStatement = new System.Data.SqlClient.SqlCommand("sprpStatement",cnLumberAid);
@@ -317,7 +316,7 @@ namespace LumberAid.Ledger
 			}
 		}
 
-		private void OnHistory(QualaTec.CommandManagement.Command cmd)
+		private void OnHistory(SimplyAmazing.CommandManagement.Command cmd)
 		{
 			System.Data.DataSet Ledger = new System.Data.DataSet();
 			System.Data.SqlClient.SqlCommand cmHistory = new System.Data.SqlClient.SqlCommand("sprpHistory",cnLumberAid);
@@ -357,7 +356,7 @@ namespace LumberAid.Ledger
 			}
 		}
 
-		private void OnClose(QualaTec.CommandManagement.Command cmd)
+		private void OnClose(SimplyAmazing.CommandManagement.Command cmd)
 		{
 			Close();
 		}
@@ -437,11 +436,11 @@ namespace LumberAid.Ledger
 			this.sbpInfo = new System.Windows.Forms.StatusBarPanel();
 			this.sbpAction = new System.Windows.Forms.StatusBarPanel();
 			this.grpCustomerLookup = new System.Windows.Forms.GroupBox();
-			this.cboCustomerNumber = new QualaTec.Controls.AutoCompleteComboBox();
+			this.cboCustomerNumber = new SimplyAmazing.Controls.AutoCompleteComboBox();
 			this.btnGetCustomer = new System.Windows.Forms.Button();
 			this.lblCustomerName = new System.Windows.Forms.Label();
 			this.lblCustomerNumber = new System.Windows.Forms.Label();
-			this.cboCustomerName = new QualaTec.Controls.AutoCompleteComboBox();
+			this.cboCustomerName = new SimplyAmazing.Controls.AutoCompleteComboBox();
 			this.LedgerMenu = new System.Windows.Forms.MainMenu();
 			this.mnuFile = new System.Windows.Forms.MenuItem();
 			this.menuItem2 = new System.Windows.Forms.MenuItem();
@@ -454,7 +453,7 @@ namespace LumberAid.Ledger
 			this.mnuMonthlyDetail = new System.Windows.Forms.MenuItem();
 			this.cnLumberAid = new System.Data.SqlClient.SqlConnection();
 			this.lblStatementDate = new System.Windows.Forms.Label();
-			this.dtpStatementDate = new QualaTec.Controls.DBDateTimePicker();
+			this.dtpStatementDate = new SimplyAmazing.Controls.DBDateTimePicker();
 			this.Ledger = new LumberAid.Ledger.dsLedger();
 			this.grpStatement = new System.Windows.Forms.GroupBox();
 			this.lblPrevious = new System.Windows.Forms.Label();
@@ -470,7 +469,7 @@ namespace LumberAid.Ledger
 			this.lblType = new System.Windows.Forms.Label();
 			this.txtAmount = new System.Windows.Forms.TextBox();
 			this.lblAmount = new System.Windows.Forms.Label();
-			this.dtpDate = new QualaTec.Controls.DBDateTimePicker();
+			this.dtpDate = new SimplyAmazing.Controls.DBDateTimePicker();
 			this.lblDate = new System.Windows.Forms.Label();
 			this.daLedger = new System.Data.SqlClient.SqlDataAdapter();
 			this.cmLedgerDelete = new System.Data.SqlClient.SqlCommand();
@@ -1486,7 +1485,7 @@ namespace LumberAid.Ledger
 			mnuMonthlyDetail.Enabled = true;
 		}
 
-		private void OnHistoryLastPage(QualaTec.CommandManagement.Command cmd)
+		private void OnHistoryLastPage(SimplyAmazing.CommandManagement.Command cmd)
 		{
 			System.Data.DataSet Ledger = new System.Data.DataSet();
 			System.Data.SqlClient.SqlCommand cmHistory = new System.Data.SqlClient.SqlCommand("sprpHistory",cnLumberAid);
