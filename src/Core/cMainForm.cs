@@ -511,18 +511,18 @@ namespace LumberAid.Core
 			//
 			//  Create a dialog to get the filename to back database up to
 			//
-			SaveFileDialog saveFileDialog1 = new SaveFileDialog();
+			SaveFileDialog saveFileDialog = new SaveFileDialog();
 			SqlConnection myConnection = null;
 			SqlCommand myCommand = null;
 
-			saveFileDialog1.Title = "Database Backup";
+			saveFileDialog.Title = "Database Backup";
 			// CreatePrompt asks before creating a file that does not yet exist; overwriting an
 			// existing one is still confirmed by the dialog's default prompt.
-			saveFileDialog1.CreatePrompt = true;
-			saveFileDialog1.DefaultExt = "bak" ;
-			saveFileDialog1.Filter = "Backup Files (*.bak)|*.bak|All files (*.*)|*.*"  ;
-			saveFileDialog1.RestoreDirectory = true;
-			DialogResult result = saveFileDialog1.ShowDialog() ;
+			saveFileDialog.CreatePrompt = true;
+			saveFileDialog.DefaultExt = "bak" ;
+			saveFileDialog.Filter = "Backup Files (*.bak)|*.bak|All files (*.*)|*.*"  ;
+			saveFileDialog.RestoreDirectory = true;
+			DialogResult result = saveFileDialog.ShowDialog() ;
 			// Only Cancel aborts; any other result goes on with FileName.
 			if (result == DialogResult.Cancel)
 			{
@@ -540,7 +540,7 @@ namespace LumberAid.Core
 				myCommand = new SqlCommand("BACKUP DATABASE LumberAid TO DISK = @diskPath");
 				// The path is passed as a parameter rather than spliced into the statement. SQL
 				// Server opens it on the server machine, so it must be reachable from there.
-				myCommand.Parameters.Add("@diskPath", SqlDbType.NVarChar, 4000).Value = saveFileDialog1.FileName;
+				myCommand.Parameters.Add("@diskPath", SqlDbType.NVarChar, 4000).Value = saveFileDialog.FileName;
 				myCommand.Connection = myConnection;
 				myConnection.Open();
 				myCommand.ExecuteNonQuery();
@@ -567,15 +567,15 @@ namespace LumberAid.Core
 			//
 			//  Create a dialog to get the filename to restore from
 			//
-			OpenFileDialog openFileDialog1 = new OpenFileDialog();
+			OpenFileDialog openFileDialog = new OpenFileDialog();
 			SqlConnection myConnection = null;
 			SqlCommand myCommand = null;
 
-			openFileDialog1.Title = "Database Restore" ;
-			openFileDialog1.DefaultExt = "bak" ;
-			openFileDialog1.Filter = "Backup Files (*.bak)|*.bak|All files (*.*)|*.*"  ;
-			openFileDialog1.RestoreDirectory = true;
-			DialogResult result = openFileDialog1.ShowDialog() ;
+			openFileDialog.Title = "Database Restore" ;
+			openFileDialog.DefaultExt = "bak" ;
+			openFileDialog.Filter = "Backup Files (*.bak)|*.bak|All files (*.*)|*.*"  ;
+			openFileDialog.RestoreDirectory = true;
+			DialogResult result = openFileDialog.ShowDialog() ;
 			if (result == DialogResult.Cancel)
 			{
 				return;
@@ -592,7 +592,7 @@ namespace LumberAid.Core
 				// RESTORE needs the LumberAid database free of other sessions. If any are open the
 				// server refuses, and the error reaches the message box below.
 				myCommand = new SqlCommand("RESTORE DATABASE LumberAid FROM DISK = @diskPath");
-				myCommand.Parameters.Add("@diskPath", SqlDbType.NVarChar, 4000).Value = openFileDialog1.FileName;
+				myCommand.Parameters.Add("@diskPath", SqlDbType.NVarChar, 4000).Value = openFileDialog.FileName;
 				myCommand.Connection = myConnection;
 				myConnection.Open();
 				myCommand.ExecuteNonQuery();

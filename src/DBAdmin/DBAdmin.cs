@@ -28,7 +28,7 @@ namespace LumberAid.DBAdmin
 		private System.Windows.Forms.Label lblDBSPUpdate;
 		private System.Windows.Forms.Button btnSPUpdate;
 		private System.Windows.Forms.Button btnDBUpdate;
-		private System.Windows.Forms.Label label1;
+		private System.Windows.Forms.Label lblDBUpdate;
 
 		// Configuration data
 		private NameValueCollection dataConfig;
@@ -101,7 +101,7 @@ namespace LumberAid.DBAdmin
 			this.lblDBSPUpdate = new System.Windows.Forms.Label();
 			this.btnSPUpdate = new System.Windows.Forms.Button();
 			this.btnDBUpdate = new System.Windows.Forms.Button();
-			this.label1 = new System.Windows.Forms.Label();
+			this.lblDBUpdate = new System.Windows.Forms.Label();
 			this.SuspendLayout();
 			// 
 			// lblConvertBal
@@ -144,18 +144,18 @@ namespace LumberAid.DBAdmin
 			this.btnDBUpdate.Text = "DB Update";
 			this.btnDBUpdate.Click += new System.EventHandler(this.btnDBUpdate_Click);
 			// 
-			// label1
+			// lblDBUpdate
 			// 
-			this.label1.Location = new System.Drawing.Point(11, 88);
-			this.label1.Name = "label1";
-			this.label1.TabIndex = 5;
-			this.label1.Text = "Database Update";
+			this.lblDBUpdate.Location = new System.Drawing.Point(11, 88);
+			this.lblDBUpdate.Name = "lblDBUpdate";
+			this.lblDBUpdate.TabIndex = 5;
+			this.lblDBUpdate.Text = "Database Update";
 			// 
 			// DBAdmin
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(424, 317);
-			this.Controls.Add(this.label1);
+			this.Controls.Add(this.lblDBUpdate);
 			this.Controls.Add(this.btnDBUpdate);
 			this.Controls.Add(this.btnSPUpdate);
 			this.Controls.Add(this.lblDBSPUpdate);
@@ -299,10 +299,10 @@ namespace LumberAid.DBAdmin
 				DirectoryInfo diSp = new DirectoryInfo(Application.StartupPath + "\\update\\");
 				FileInfo[] fiSp = diSp.GetFiles("*.sql");
 			
-				foreach(FileInfo temp in fiSp)
+				foreach(FileInfo file in fiSp)
 				{
-					StreamReader sRead = new StreamReader(temp.FullName,Encoding.ASCII);
-					sProc.Add(temp.Name,sRead.ReadToEnd());
+					StreamReader sRead = new StreamReader(file.FullName,Encoding.ASCII);
+					sProc.Add(file.Name,sRead.ReadToEnd());
 					sRead.Close();
 				}//foreach
 			}

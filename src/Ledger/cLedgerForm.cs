@@ -31,7 +31,7 @@ namespace LumberAid.Ledger
 		private SimplyAmazing.CommandManagement.CommandManager cmdMgr;
 		private dsCustomerLookup dsLookup;
 		private SimplyAmazing.Controls.AutoCompleteComboBox cboCustomerName;
-		private System.Windows.Forms.MenuItem menuItem2;
+		private System.Windows.Forms.MenuItem mnuLine1;
 		private System.Data.SqlClient.SqlConnection cnLumberAid;
 		private System.Windows.Forms.Label lblStatementDate;
 		private System.Windows.Forms.GroupBox grpStatement;
@@ -443,7 +443,7 @@ namespace LumberAid.Ledger
 			this.cboCustomerName = new SimplyAmazing.Controls.AutoCompleteComboBox();
 			this.LedgerMenu = new System.Windows.Forms.MainMenu();
 			this.mnuFile = new System.Windows.Forms.MenuItem();
-			this.menuItem2 = new System.Windows.Forms.MenuItem();
+			this.mnuLine1 = new System.Windows.Forms.MenuItem();
 			this.mnuClose = new System.Windows.Forms.MenuItem();
 			this.mnuReports = new System.Windows.Forms.MenuItem();
 			this.mnuStatement = new System.Windows.Forms.MenuItem();
@@ -590,15 +590,15 @@ namespace LumberAid.Ledger
 			// 
 			this.mnuFile.Index = 0;
 			this.mnuFile.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-																					this.menuItem2,
+																					this.mnuLine1,
 																					this.mnuClose});
 			this.mnuFile.MergeType = System.Windows.Forms.MenuMerge.MergeItems;
 			this.mnuFile.Text = "&File";
 			// 
-			// menuItem2
+			// mnuLine1
 			// 
-			this.menuItem2.Index = 0;
-			this.menuItem2.Text = "-";
+			this.mnuLine1.Index = 0;
+			this.mnuLine1.Text = "-";
 			// 
 			// mnuClose
 			// 
