@@ -672,6 +672,6 @@ namespace LumberAid.Core
 		private void UpdateDeleteCommand(Command cmd)
 		{
 		}
-	}
 		#endregion
+	}
 }

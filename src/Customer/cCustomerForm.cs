@@ -268,7 +268,7 @@ namespace LumberAid.Customer
 
 		#endregion
 
-        #region Early Methods
+        #region Designer Code and Command Manager
 
         /// <summary>
         /// Inits the main control on the form to be used everywhere else.
@@ -1443,7 +1443,7 @@ namespace LumberAid.Customer
         }
         #endregion
 
-        #region Late Methods
+        #region Event Handlers
 
 
 		/// <summary>
