@@ -1438,7 +1438,7 @@ namespace LumberAid.Customer
         {
             // The last rendered page is drawn at the top left, and HasMorePages false ends the job
             // after one page.
-            ev.Graphics.DrawImage((Image)c1Rpt.PageImages[c1Rpt.PageImages.Count - 1], new PointF(0, 0));
+            ev.Graphics.DrawImage(c1Rpt.PageImages[c1Rpt.PageImages.Count - 1], new PointF(0, 0));
             ev.HasMorePages = false;
         }
         #endregion
@@ -1596,7 +1596,7 @@ namespace LumberAid.Customer
                 sbpAction.Text = "Edit Existing";
                 cboCustomerNumber.TextChanged -= new EventHandler(cboCustomerNumber_Changed);
                 cboCustomerNumber.SelectedValueChanged -= new EventHandler(cboCustomerNumber_Changed);
-                cboCustomerNumber.SelectedValue = (int)cboCustomerName.SelectedValue;
+                cboCustomerNumber.SelectedValue = cboCustomerName.SelectedValue;
                 cboCustomerNumber.TextChanged += new EventHandler(cboCustomerNumber_Changed);
                 cboCustomerNumber.SelectedValueChanged += new EventHandler(cboCustomerNumber_Changed);
                 
@@ -1607,7 +1607,7 @@ namespace LumberAid.Customer
                 sbpAction.Text = "Edit Existing";
                 cboCustomerName.TextChanged -= new EventHandler(cboCustomerName_Changed);
                 cboCustomerName.SelectedValueChanged -= new EventHandler(cboCustomerName_Changed);
-                cboCustomerName.SelectedValue = (int)cboCustomerNumber.SelectedValue;
+                cboCustomerName.SelectedValue = cboCustomerNumber.SelectedValue;
                 cboCustomerName.TextChanged += new EventHandler(cboCustomerName_Changed);
                 cboCustomerName.SelectedValueChanged += new EventHandler(cboCustomerName_Changed);
             }

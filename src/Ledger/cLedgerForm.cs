@@ -999,7 +999,7 @@ namespace LumberAid.Ledger
 				CustomerNumber = (int)cboCustomerName.SelectedValue;
 				cboCustomerNumber.TextChanged -= new System.EventHandler(this.cboCustomerNumber_Changed);
 				cboCustomerNumber.SelectedValueChanged -= new System.EventHandler(this.cboCustomerNumber_Changed);
-				cboCustomerNumber.SelectedValue = (int)cboCustomerName.SelectedValue;
+				cboCustomerNumber.SelectedValue = cboCustomerName.SelectedValue;
 				cboCustomerNumber.TextChanged +=	new System.EventHandler(this.cboCustomerNumber_Changed);
 				cboCustomerNumber.SelectedValueChanged += new System.EventHandler(this.cboCustomerNumber_Changed);
 			}
@@ -1008,7 +1008,7 @@ namespace LumberAid.Ledger
 				cboCustomerName.TextChanged -= new System.EventHandler(this.cboCustomerName_Changed);
 				cboCustomerName.SelectedValueChanged -= new System.EventHandler(this.cboCustomerName_Changed);
 				CustomerNumber = (int)cboCustomerNumber.SelectedValue;
-				cboCustomerName.SelectedValue = (int)cboCustomerNumber.SelectedValue;
+				cboCustomerName.SelectedValue = cboCustomerNumber.SelectedValue;
 				cboCustomerName.TextChanged +=	new System.EventHandler(this.cboCustomerName_Changed);
 				cboCustomerName.SelectedValueChanged += new System.EventHandler(this.cboCustomerName_Changed);
 			}
@@ -1049,7 +1049,7 @@ namespace LumberAid.Ledger
 			// date, 3 ledger date, 4 amount, 5 type id, 6 reference.
 			dr.NextResult();
 			
-			dBalance = (decimal)startingBalance;
+			dBalance = startingBalance;
 			// Row 0 is the fixed header row, so data rows start at index 1. The balance formulas
 			// elsewhere treat row 1 as the first ledger row.
 			fgLedger.Rows.Count = 1;
@@ -1115,8 +1115,7 @@ namespace LumberAid.Ledger
 
 		private void btnAdd_Click(object sender, System.EventArgs e)
 		{
-			string sFormMsg = null;
-			sFormMsg = validateLedger();
+			string sFormMsg = validateLedger();
 			if(sFormMsg.Length > 0)
 			{
 				MessageBox.Show("Please fix the folling errors:\n" + sFormMsg,"Ledger Error",MessageBoxButtons.OK,MessageBoxIcon.Error);
@@ -1450,7 +1449,6 @@ namespace LumberAid.Ledger
 			btnGetCustomer.Enabled = false;
 			AcceptButton = btnAdd;
 			btnAdd.Text = "&Add";
-			btnDelete.Enabled = false;
 			btnDelete.Enabled = false;
 			grpStatement.Visible = true;
 			dtpStatementDate.Focus();
